@@ -58,8 +58,8 @@ namespace outlook2jira
             this.textBoxPassword.Text = this.userProperties.getJiraPassword();
             this.labelServerVersionDyn.Text = this.userProperties.getJiraVersion();
             this.labelDeploymentTypeDyn.Text = this.userProperties.getJiraDeploymentType();
-            // Gray text is the only marker of the placeholder; the click and text-changed handlers
-            // check ForeColor, not the text.
+            // Gray text is the marker of the placeholder; the click and text-changed handlers and
+            // Save check ForeColor.
             if (String.IsNullOrEmpty(this.textBoxJiraUrl.Text)) {
                 this.textBoxJiraUrl.ForeColor = Color.Gray;
                 this.textBoxJiraUrl.Text = "https://jira.server.com:8080";
@@ -118,9 +118,10 @@ namespace outlook2jira
                     System.Windows.Forms.MessageBox.Show(string.Format(this.resMan.GetString("loginFailed"), this.textBoxUsername.Text, ex.Message),
                         this.resMan.GetString("error"), System.Windows.Forms.MessageBoxButtons.OK,
                         System.Windows.Forms.MessageBoxIcon.Hand);
+                    testUser = null;
                 }
-                // testUser is set as soon as GetUser returns, so if GetServerInfo then throws, the
-                // error box is followed by this success box.
+                // testUser is cleared on any failure, so the success box follows only when both
+                // calls succeeded.
                 if (testUser != null)
                 {
                     System.Windows.Forms.MessageBox.Show(string.Format(resMan.GetString("loginSuccessful"), testUser.DisplayName, testUser.EmailAddress),
@@ -138,9 +139,10 @@ namespace outlook2jira
         /// <param name="e"></param>
         private void buttonSave_Click(object sender, EventArgs e)
         {
-            // Removes one trailing slash, so "x/" is stored as "x" (but "x//" becomes "x/"); paths
-            // such as "/secure/..." are later appended directly to the stored address.
-            String jiraUrl = this.textBoxJiraUrl.Text;
+            // The gray placeholder is no address and is stored as empty. Removes one trailing
+            // slash, so "x/" is stored as "x" (but "x//" becomes "x/"); paths such as
+            // "/secure/..." are later appended directly to the stored address.
+            String jiraUrl = this.textBoxJiraUrl.ForeColor == Color.Gray ? "" : this.textBoxJiraUrl.Text;
             if (jiraUrl!="" && jiraUrl.EndsWith("/")) {
                 jiraUrl = jiraUrl.Remove(jiraUrl.Length - 1, 1);
             }
@@ -209,9 +211,16 @@ namespace outlook2jira
         /// <param name="e"></param>
         private void textBoxJiraUrl_TextChanged(object sender, EventArgs e)
         {
-            // Removes the placeholder through the click logic first, then enables Save like the
-            // other inputs.
+            // A key typed into the placeholder lands after it, where the constructor puts the
+            // caret; it is kept when the click logic removes the placeholder. Then enables Save
+            // like the other inputs.
+            String placeholder = "https://jira.server.com:8080";
+            String typed = this.textBoxJiraUrl.ForeColor == Color.Gray && this.textBoxJiraUrl.Text.StartsWith(placeholder)
+                ? this.textBoxJiraUrl.Text.Substring(placeholder.Length) : "";
             this.textBoxJiraUrl_Click(sender,e);
+            if (typed != "") {
+                this.textBoxJiraUrl.AppendText(typed);
+            }
             this.inputControls_TextChanged(sender,e);
         }
     }

@@ -126,8 +126,8 @@ namespace outlook2jira
 
                 logger.Debug("setsummaryanddescription, navigating to: " + this.webBrowser1.Url.ToString());
             }
-            // Detached first so that later loads, including a retry, do not fill the form again;
-            // the end of this method attaches checkCurrentPage instead.
+            // Detached first so that later loads do not fill the form again, apart from the one
+            // retry; the end of this method attaches checkCurrentPage instead.
             this.webBrowser1.DocumentCompleted -= setSummaryAndDescription;
             try
             {
@@ -138,12 +138,13 @@ namespace outlook2jira
             }
             catch
             {
-                // Only the first failure reloads the page; the rest of this method still runs
-                // against the current document.
+                // Only the first failure reloads the page and leaves the rest of this method to the
+                // handler that openCreateIssueDialog attaches again for the reloaded page.
                 if (tryAgainToLoadLandingPage)
                 {
                     tryAgainToLoadLandingPage = false;
                     openCreateIssueDialog();
+                    return;
                 }
                 if (logging == true)
                 {

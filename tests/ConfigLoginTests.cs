@@ -113,6 +113,14 @@ namespace outlook2jira.Tests
                 Assert.IsFalse(login.Visible);
             }
             Assert.AreEqual(before, File.ReadAllText(file));
+
+            // The gray placeholder is not stored as the address.
+            using (ConfigLogin login = OpenLogin("", "", "", "", ""))
+            {
+                Fixture.Find<TextBox>(login, "textBoxUsername").Text = "erin";
+                Fixture.Find<Button>(login, "buttonSave").PerformClick();
+            }
+            Assert.AreEqual("", Fixture.Reload().getJiraUrl());
         }
     }
 }
