@@ -38,6 +38,7 @@ namespace outlook2jira
         private static Logger logger = LogManager.GetCurrentClassLogger();
         private O2JUtils utils = new O2JUtils();
         private bool debug;
+        private const String placeholderUrl = "https://jira.server.com:8080";
 
         public ConfigLogin()
         {
@@ -62,7 +63,7 @@ namespace outlook2jira
             // Save check ForeColor.
             if (String.IsNullOrEmpty(this.textBoxJiraUrl.Text)) {
                 this.textBoxJiraUrl.ForeColor = Color.Gray;
-                this.textBoxJiraUrl.Text = "https://jira.server.com:8080";
+                this.textBoxJiraUrl.Text = placeholderUrl;
             }
             this.textBoxJiraUrl.Select(this.textBoxJiraUrl.TextLength, 0);
             // Attached only after the text is set, because the handler clears gray text and would
@@ -214,9 +215,8 @@ namespace outlook2jira
             // A key typed into the placeholder lands after it, where the constructor puts the
             // caret; it is kept when the click logic removes the placeholder. Then enables Save
             // like the other inputs.
-            String placeholder = "https://jira.server.com:8080";
-            String typed = this.textBoxJiraUrl.ForeColor == Color.Gray && this.textBoxJiraUrl.Text.StartsWith(placeholder)
-                ? this.textBoxJiraUrl.Text.Substring(placeholder.Length) : "";
+            String typed = this.textBoxJiraUrl.ForeColor == Color.Gray && this.textBoxJiraUrl.Text.StartsWith(placeholderUrl)
+                ? this.textBoxJiraUrl.Text.Substring(placeholderUrl.Length) : "";
             this.textBoxJiraUrl_Click(sender,e);
             if (typed != "") {
                 this.textBoxJiraUrl.AppendText(typed);
