@@ -152,8 +152,8 @@ namespace outlook2jira
             this.userProperties.setJiraPassword(this.textBoxPassword.Text);
             // The version and type come from the labels, so they are either the last test result
             // or the values loaded from the store.
-            this.userProperties.setJiraVersion((String)this.labelServerVersionDyn.Text);
-            this.userProperties.setJiraDeploymentType((String)this.labelDeploymentTypeDyn.Text);
+            this.userProperties.setJiraVersion(this.labelServerVersionDyn.Text);
+            this.userProperties.setJiraDeploymentType(this.labelDeploymentTypeDyn.Text);
             // The setters above only change the store in memory; this call persists all five
             // values together.
             this.userProperties.saveStorageItem();
