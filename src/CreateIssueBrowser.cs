@@ -109,13 +109,13 @@ namespace outlook2jira
             {
                 // Builds a standard Basic header, for example user "a" with password "b" gives
                 // "Authorization: Basic YTpi" followed by a line break.
-                string postData = "Authorization: Basic " +
+                string additionalHeaders = "Authorization: Basic " +
                     Convert.ToBase64String(Encoding.UTF8.GetBytes(this.jiraUsername + ":" +
                     this.jiraPassword)) + Environment.NewLine;
 
                 // The fourth argument of Navigate is extra request headers; the null post data
                 // makes this a GET.
-                webBrowser1.Navigate(url, "", null, postData);
+                webBrowser1.Navigate(url, "", null, additionalHeaders);
             }
         } 
 
